@@ -107,11 +107,11 @@ public static class Program
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        KeyCode[] keys = words.Skip(1).Select(w => Enum.TryParse(w, out KeyCode key) && Enum.IsDefined(key) ? key : (KeyCode)(-1)).ToArray();
+        KeyCode[] keys = words.Skip(1).Where(w => Enum.TryParse(w, out KeyCode key) && Enum.IsDefined(key)).Select(Enum.Parse<KeyCode>).ToArray();
         MonoBehaviour target = words.Length == 1 && buttons.Contains(words[0])
             ? Engine.objects.Where(g => g).SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(s => s.GetType().GetMethod(words[0]) != null)
             : null;
-        if (words.Length > 0 && int.TryParse(words[0], out int frames) && frames >= 0 && !keys.Contains((KeyCode)(-1)))
+        if (words.Length > 0 && int.TryParse(words[0], out int frames) && frames >= 0 && keys.Length == words.Length - 1)
         {
             for (int i = 0; i < frames; i++)
             {
