@@ -37,9 +37,11 @@ namespace UnityEngine
         public static void EndFrame()
         {
             objects.RemoveAll(g => !g);
+            touching.RemoveWhere(pair => !pair.Item1 || !pair.Item2);
             if (pendingScene != null)
             {
                 objects.Clear();
+                touching.Clear();
                 scene = pendingScene;
                 pendingScene = null;
                 scenes[scene]();
