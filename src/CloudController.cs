@@ -6,6 +6,7 @@ public class CloudController : MonoBehaviour
 
     private Animator animator;
     public static bool cloudPopped;
+    private bool popped;
     public AudioClip poppedSE;
     private AudioSource aud;
     private PlayerController playerControllerComponentScript;
@@ -42,17 +43,17 @@ public class CloudController : MonoBehaviour
             return;
         }
 
-        // cloudPopped is static and shared by every cloud, so one pop blocks the next trigger on
-        // any cloud, which only resets the flag.
-        if (cloudPopped)
+        // After a cloud pops, its own next trigger only resets its flag and the shared one that
+        // droppings read.
+        if (popped)
         {
-            cloudPopped = false;
+            popped = cloudPopped = false;
             return;
         }
 
         if (other.gameObject.tag == "Enemy")
         {
-            cloudPopped = true;
+            cloudPopped = popped = true;
 
             aud.PlayOneShot(poppedSE);
             animator.SetTrigger("Explosion");

@@ -148,16 +148,12 @@ public class PlayerController : MonoBehaviour
             // The shot is gated by time first, then by ammunition.
             if (Time.time > nextFire)
             {
-                if (bulletsLeft.GetBulletsAmount() < 1) //0
+                if (bulletsLeft.GetBulletsAmount() >= 1) //0
                 {
-                    // Returning here also skips the death handling below for this tick.
-                    return;
+                    this.ShootButtonDown();
+                    bulletsLeft.UseBullets();
+                    bulletsLeft.DecreaseBulletGauge();
                 }
-
-
-                this.ShootButtonDown();
-                bulletsLeft.UseBullets();
-                bulletsLeft.DecreaseBulletGauge();
             }
         }
 

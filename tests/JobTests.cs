@@ -180,7 +180,7 @@ public class JobTests
     }
 
     [Fact]
-    public void CloudPopsOnAnEnemyAndTheSharedFlagBlocksTheNextUntilThePlayerIsHit()
+    public void CloudsPopOnAnEnemyAndTheNextTriggerOnAPoppedOneClearsTheFlagUntilThePlayerIsHit()
     {
         MainWithoutWaves();
         GameObject cloud = Spawn(Program.cloud, 0, 0);
@@ -192,15 +192,20 @@ public class JobTests
         GameObject next = Spawn(Program.cloud, 1.5f, -3);
         Spawn(Program.bee, 1.5f, -3);
         Run("1");
+        Assert.True(CloudController.cloudPopped);
+        Assert.Equal("Explosion", next.GetComponent<Animator>().trigger);
+
+        Spawn(Program.bee, cloud.transform.position.x, cloud.transform.position.y);
+        Run("1");
         Assert.False(CloudController.cloudPopped);
-        Assert.Null(next.GetComponent<Animator>().trigger);
+        Assert.Equal(2, Said("Cloud plays poppedSE"));
 
         Script<PlayerController>("Player").playerTouchedEnemy = true;
         Spawn(Program.cloud, -1.5f, -3);
         Spawn(Program.bee, -1.5f, -3);
         Run("1");
         Assert.False(CloudController.cloudPopped);
-        Assert.Equal(1, Said("Cloud plays poppedSE"));
+        Assert.Equal(2, Said("Cloud plays poppedSE"));
     }
 
     [Fact]
