@@ -148,7 +148,7 @@ public class PlayerController : MonoBehaviour
             // The shot is gated by time first, then by ammunition.
             if (Time.time > nextFire)
             {
-                if (bulletsLeft.GetBulletsAmount() >= 1) //0
+                if (bulletsLeft.GetBulletsAmount() >= 1)
                 {
                     this.ShootButtonDown();
                     bulletsLeft.UseBullets();
