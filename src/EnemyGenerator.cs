@@ -11,7 +11,6 @@ public class EnemyGenerator : MonoBehaviour
     GameDirector gameDirectorComponentScript;
 
     private GameObject enemy;
-    private GameObject enemyBee;
 
 
     // Start is called before the first frame update
@@ -52,8 +51,6 @@ public class EnemyGenerator : MonoBehaviour
         }
 
 
-        enemyBee = bee;
-
         enemy = enemies[Random.Range(0, enemies.Length)];
         delta += Time.deltaTime;
 
@@ -62,7 +59,7 @@ public class EnemyGenerator : MonoBehaviour
         if (delta > span && gameDirectorComponentScript.totalKills <= 15)
         {
             delta = 0;
-            GameObject cloneEnemyBee = Instantiate(enemyBee) as GameObject;
+            GameObject cloneEnemyBee = Instantiate(bee);
             // The int overload of Random.Range excludes the upper bound, so x is -2, -1, 0 or 1.
             cloneEnemyBee.transform.position = new Vector3(Random.Range(-2, 2), -5, 0);
         }
@@ -70,7 +67,7 @@ public class EnemyGenerator : MonoBehaviour
         if (delta > span && gameDirectorComponentScript.totalKills > 15)
         {
             delta = 0;
-            GameObject cloneEnemy = Instantiate(enemy) as GameObject;
+            GameObject cloneEnemy = Instantiate(enemy);
             cloneEnemy.transform.position = new Vector3(Random.Range(-2, 2), -5, 0);
         }
     }
