@@ -60,8 +60,6 @@ public class GameDirector : MonoBehaviour
 
     private void Update()
     {
-        float fps = 1 / Time.deltaTime;
-
         // Remaining kills are recomputed each frame from totalKills, and the target being reached
         // or passed loads the Clear scene.
         numbersToGo = targetKill - totalKills;
