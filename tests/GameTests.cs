@@ -8,11 +8,11 @@ using UnityEngine.UI;
 using Xunit;
 
 // One class, so the tests run one at a time: the engine's state is static.
-public class JobTests
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(output);
         CloudController.cloudPopped = false;
